@@ -78,7 +78,11 @@ public class Host
                 Engine.Frame();
                 break;
             case "slide":
-                Engine.slide = Number(arg);
+                if (!Number(arg, out float value))
+                {
+                    goto default;
+                }
+                Engine.slide = value;
                 Engine.Frame();
                 break;
             case "key":
@@ -94,19 +98,27 @@ public class Host
                 break;
             case "drive":
                 string[] values = arg.Split(' ');
+                if (values.Length < 2 || !Number(values[0], out float speed) || !Number(values[1], out float seconds))
+                {
+                    goto default;
+                }
                 Waypoints car = GameObject.FindGameObjectWithTag("Player")?.GetComponent<Waypoints>();
                 if (car != null)
                 {
-                    car.speed = Number(values[0]);
+                    car.speed = speed;
                 }
-                Engine.Run(Number(values[1]));
+                Engine.Run(seconds);
                 if (car != null)
                 {
                     car.speed = 0f;
                 }
                 break;
             case "wait":
-                Engine.Run(Number(arg));
+                if (!Number(arg, out float time))
+                {
+                    goto default;
+                }
+                Engine.Run(time);
                 break;
             default:
                 return "? garage, race normal|rival, click NAME, gui LABEL, slide VALUE, key NAME, drive SPEED SECONDS, wait SECONDS\n";
@@ -114,7 +126,7 @@ public class Host
         return Screen();
     }
 
-    private static float Number(string text) => float.Parse(text, CultureInfo.InvariantCulture);
+    private static bool Number(string text, out float value) => float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
 
     public void Load(string level)
     {
