@@ -38,6 +38,10 @@ public class GarageTests : Session
         Run("wait 3");
         Assert.InRange(Bar(2), 0.6f, 0.611f);
         Assert.Equal((Quaternion.Euler(0, 180, 0), 7f), (Named("followMe").transform.rotation, PlayerPrefs.GetFloat("distanceFollow")));
+        Assert.Equal(0f, Named("selectButton").GetComponent<SpriteRenderer>().color.a);
+        Run("click SelectCar1");
+        Assert.False(Shown("unlockmee"));
+        Assert.Equal(1f, Named("selectButton").GetComponent<SpriteRenderer>().color.a);
     }
 
     [Fact]

@@ -86,6 +86,14 @@ public class RaceTests : Session
         Assert.Null(Player);
         Run("wait 2");
         Assert.All(Enumerable.Range(0, 15), row => Assert.True(Named("GameOver").transform.GetChild(row).gameObject.activeSelf));
+
+        foreach (string race in new[] { "normal", "rival" })
+        {
+            host = new Host();
+            Run("race " + race, "gui Monster Truck", "wait 5", "drive 150 19");
+            Assert.Equal(("Player1", "$5000", 5000), (Text("Name1"), Text("Earnings"), Pref("TotalEarning")));
+            Assert.Equal(Text("Timer").Replace(":0", ":"), Text("Time1"));
+        }
     }
 
     [Fact]

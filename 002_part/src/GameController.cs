@@ -162,12 +162,12 @@ public class GameController : MonoBehaviour {
 			gameOver.GetChild (1).GetComponent<Text> ().text = pos [0];
 			gameOver.GetChild (4).GetComponent<Text> ().text = pos [1];
 
-			if (pos [0] == "Player") {
+			if (pos [0] == "Player" || pos [0] == "Player1") {
 				PlayerPrefs.SetInt("gameEarning",PlayerPrefs.GetInt("gameEarning")+5000);
 				gameOver.GetChild (2).GetComponent<Text> ().text =  min.ToString() + ":" + sec.ToString();
 				gameOver.GetChild (2).GetComponent<Text> ().color = Color.green;
 				gameOver.GetChild (5).GetComponent<Text>().text = (min+1).ToString() + ":33";
-			} else if (pos [1] == "Player") {
+			} else if (pos [1] == "Player" || pos [1] == "Player1") {
 				gameOver.GetChild (2).GetComponent<Text> ().text = (min-1).ToString()+":12";
 				gameOver.GetChild (5).GetComponent<Text>().text = min.ToString() + ":" + sec.ToString();
 				gameOver.GetChild (5).GetComponent<Text> ().color = Color.green;
@@ -188,28 +188,28 @@ public class GameController : MonoBehaviour {
 
 
 
-			if (pos[0] == "Player") {
+			if (pos[0] == "Player" || pos[0] == "Player1") {
 				PlayerPrefs.SetInt("gameEarning",PlayerPrefs.GetInt("gameEarning")+5000);
 				gameOver.GetChild(2).GetComponent<Text>().text =  min.ToString() + ":" + sec.ToString();
 				gameOver.GetChild (1).GetComponent<Text> ().color = Color.green;
 				gameOver.GetChild(5).GetComponent<Text>().text = (min+1).ToString() + ":25";
 				gameOver.GetChild(8).GetComponent<Text>().text = (min+1).ToString() + ":38";
 				gameOver.GetChild(11).GetComponent<Text>().text = (min+2).ToString() + ":53";
-			} else if (pos[1] == "Player") {
+			} else if (pos[1] == "Player" || pos[1] == "Player1") {
 				PlayerPrefs.SetInt("gameEarning",PlayerPrefs.GetInt("gameEarning")+2500);
 				gameOver.GetChild(2).GetComponent<Text>().text = (min-1).ToString()+":10";
 				gameOver.GetChild(5).GetComponent<Text>().text = min.ToString() + ":" + sec.ToString();
 				gameOver.GetChild (4).GetComponent<Text> ().color = Color.green;
 				gameOver.GetChild(8).GetComponent<Text>().text = (min+1).ToString() + ":16";
 				gameOver.GetChild(11).GetComponent<Text>().text = (min+2).ToString() + ":42";
-			} else if (pos[2] == "Player") {
+			} else if (pos[2] == "Player" || pos[2] == "Player1") {
 				PlayerPrefs.SetInt("gameEarning",PlayerPrefs.GetInt("gameEarning")+1000);
 				gameOver.GetChild(2).GetComponent<Text>().text =  (min-2).ToString() +":22";
 				gameOver.GetChild(5).GetComponent<Text>().text = (min-1).ToString()+":36";
 				gameOver.GetChild(8).GetComponent<Text>().text = min.ToString() + ":" + sec.ToString();
 				gameOver.GetChild (7).GetComponent<Text> ().color = Color.green;
 				gameOver.GetChild(11).GetComponent<Text>().text = (min+1).ToString() + ":27";
-			} else if (pos[3] == "Player") {
+			} else if (pos[3] == "Player" || pos[3] == "Player1") {
 				gameOver.GetChild(2).GetComponent<Text>().text =  (min-2).ToString() + ":41";
 				gameOver.GetChild(5).GetComponent<Text>().text = (min-1).ToString() + ":06";
 				gameOver.GetChild(8).GetComponent<Text>().text = (min-1).ToString() + ":18";

@@ -879,6 +879,7 @@ public class VehicleSelection : MonoBehaviour {
 		else 
 		{
 			unlockmee.SetActive(false);
+			selectButton.GetComponent<SpriteRenderer>().color = new Color(1,1,1,1);
 		}
 	}
 	
