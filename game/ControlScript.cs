@@ -213,15 +213,15 @@ public class ControlScript : MonoBehaviour
         tireMarkLength = tireMarkLengthSet;
         tireMarkQuality = tireMarkQualitySet;
         tireMarkTime = tireMarkTimeSet;
-        if (cam != null) camScript = (CameraScript)cam.GetComponent(typeof(CameraScript));
-        if (hud != null) hudScript = (HUDScript)hud.GetComponent(typeof(HUDScript));
+        if (cam != null) camScript = cam.GetComponent<CameraScript>();
+        if (hud != null) hudScript = hud.GetComponent<HUDScript>();
         Application.targetFrameRate = (int)positiveInfinity;
     }
 
     public void Update()
     {
-        delta = (UnityEngine.Time.deltaTime * 1000f) * UnityEngine.Time.timeScale;
-        frameDelta = UnityEngine.Time.deltaTime * 1000f;
+        delta = (Time.deltaTime * 1000f) * Time.timeScale;
+        frameDelta = Time.deltaTime * 1000f;
 
         if (Input.GetButtonDown(restartButton))
         {
@@ -235,8 +235,8 @@ public class ControlScript : MonoBehaviour
             {
                 newVehicle.GetComponent<Rigidbody>().MovePosition(spawnPoint.position);
                 newVehicle.GetComponent<Rigidbody>().MoveRotation(spawnPoint.rotation);
-                newVehicle.GetComponent<Rigidbody>().velocity = UnityEngine.Vector3.zero;
-                newVehicle.GetComponent<Rigidbody>().angularVelocity = UnityEngine.Vector3.zero;
+                newVehicle.GetComponent<Rigidbody>().velocity = Vector3.zero;
+                newVehicle.GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
             }
         }
 
@@ -250,7 +250,7 @@ public class ControlScript : MonoBehaviour
 
     public void FixedUpdate()
     {
-        fixedDelta = UnityEngine.Time.fixedDeltaTime * 100f;
+        fixedDelta = Time.fixedDeltaTime * 100f;
     }
 
     public void OnGUI()
@@ -262,87 +262,76 @@ public class ControlScript : MonoBehaviour
             Time.fixedDeltaTime = Time.timeScale * 0.01f;
         }
 
-        if (!(vehicle != null) && !noMenu)
+        if (vehicle == null && !noMenu)
         {
-            if (GUI.Button(new Rect(ScreenHelper.NormalViewPos(new Vector2(0.35f, 0.3f)).x, ScreenHelper.NormalViewPos(new Vector2(0.35f, 0.3f)).y, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.04f)).x, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.05f)).y), "RWD Car") && !(vehicle != null))
+            if (GUI.Button(new Rect(ScreenHelper.NormalViewPos(new Vector2(0.35f, 0.3f)).x, ScreenHelper.NormalViewPos(new Vector2(0.35f, 0.3f)).y, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.04f)).x, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.05f)).y), "RWD Car") && vehicle == null)
             {
                 vehicleIndex = 0;
             }
 
-            if (GUI.Button(new Rect(ScreenHelper.NormalViewPos(new Vector2(0.35f, 0.4f)).x, ScreenHelper.NormalViewPos(new Vector2(0.35f, 0.4f)).y, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.04f)).x, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.05f)).y), "FWD Car") && !(vehicle != null))
+            if (GUI.Button(new Rect(ScreenHelper.NormalViewPos(new Vector2(0.35f, 0.4f)).x, ScreenHelper.NormalViewPos(new Vector2(0.35f, 0.4f)).y, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.04f)).x, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.05f)).y), "FWD Car") && vehicle == null)
             {
                 vehicleIndex = 1;
             }
 
-            if (GUI.Button(new Rect(ScreenHelper.NormalViewPos(new Vector2(0.35f, 0.5f)).x, ScreenHelper.NormalViewPos(new Vector2(0.35f, 0.5f)).y, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.04f)).x, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.05f)).y), "Bike") && !(vehicle != null))
+            if (GUI.Button(new Rect(ScreenHelper.NormalViewPos(new Vector2(0.35f, 0.5f)).x, ScreenHelper.NormalViewPos(new Vector2(0.35f, 0.5f)).y, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.04f)).x, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.05f)).y), "Bike") && vehicle == null)
             {
                 vehicleIndex = 2;
             }
 
-            if (GUI.Button(new Rect(ScreenHelper.NormalViewPos(new Vector2(0.35f, 0.6f)).x, ScreenHelper.NormalViewPos(new Vector2(0.35f, 0.6f)).y, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.04f)).x, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.05f)).y), "MonoWheel") && !(vehicle != null))
+            if (GUI.Button(new Rect(ScreenHelper.NormalViewPos(new Vector2(0.35f, 0.6f)).x, ScreenHelper.NormalViewPos(new Vector2(0.35f, 0.6f)).y, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.04f)).x, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.05f)).y), "MonoWheel") && vehicle == null)
             {
                 vehicleIndex = 3;
             }
 
-            if (GUI.Button(new Rect(ScreenHelper.NormalViewPos(new Vector2(0.35f, 0.7f)).x, ScreenHelper.NormalViewPos(new Vector2(0.35f, 0.7f)).y, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.04f)).x, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.05f)).y), "4WD Truck") && !(vehicle != null))
+            if (GUI.Button(new Rect(ScreenHelper.NormalViewPos(new Vector2(0.35f, 0.7f)).x, ScreenHelper.NormalViewPos(new Vector2(0.35f, 0.7f)).y, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.04f)).x, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.05f)).y), "4WD Truck") && vehicle == null)
             {
                 vehicleIndex = 4;
             }
 
-            if (GUI.Button(new Rect(ScreenHelper.NormalViewPos(new Vector2(0.35f, 0.8f)).x, ScreenHelper.NormalViewPos(new Vector2(0.35f, 0.8f)).y, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.04f)).x, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.05f)).y), "Limousine") && !(vehicle != null))
+            if (GUI.Button(new Rect(ScreenHelper.NormalViewPos(new Vector2(0.35f, 0.8f)).x, ScreenHelper.NormalViewPos(new Vector2(0.35f, 0.8f)).y, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.04f)).x, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.05f)).y), "Limousine") && vehicle == null)
             {
                 vehicleIndex = 5;
             }
 
-            if (GUI.Button(new Rect(ScreenHelper.NormalViewPos(new Vector2(0.55f, 0.3f)).x, ScreenHelper.NormalViewPos(new Vector2(0.55f, 0.3f)).y, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.04f)).x, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.05f)).y), "Small Car") && !(vehicle != null))
+            if (GUI.Button(new Rect(ScreenHelper.NormalViewPos(new Vector2(0.55f, 0.3f)).x, ScreenHelper.NormalViewPos(new Vector2(0.55f, 0.3f)).y, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.04f)).x, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.05f)).y), "Small Car") && vehicle == null)
             {
                 vehicleIndex = 6;
             }
 
-            if (GUI.Button(new Rect(ScreenHelper.NormalViewPos(new Vector2(0.55f, 0.4f)).x, ScreenHelper.NormalViewPos(new Vector2(0.55f, 0.4f)).y, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.04f)).x, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.05f)).y), "Monster Truck") && !(vehicle != null))
+            if (GUI.Button(new Rect(ScreenHelper.NormalViewPos(new Vector2(0.55f, 0.4f)).x, ScreenHelper.NormalViewPos(new Vector2(0.55f, 0.4f)).y, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.04f)).x, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.05f)).y), "Monster Truck") && vehicle == null)
             {
                 vehicleIndex = 7;
             }
 
-            if (GUI.Button(new Rect(ScreenHelper.NormalViewPos(new Vector2(0.55f, 0.5f)).x, ScreenHelper.NormalViewPos(new Vector2(0.55f, 0.5f)).y, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.04f)).x, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.05f)).y), "3 Wheeler #1") && !(vehicle != null))
+            if (GUI.Button(new Rect(ScreenHelper.NormalViewPos(new Vector2(0.55f, 0.5f)).x, ScreenHelper.NormalViewPos(new Vector2(0.55f, 0.5f)).y, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.04f)).x, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.05f)).y), "3 Wheeler #1") && vehicle == null)
             {
                 vehicleIndex = 8;
             }
 
-            if (GUI.Button(new Rect(ScreenHelper.NormalViewPos(new Vector2(0.55f, 0.6f)).x, ScreenHelper.NormalViewPos(new Vector2(0.55f, 0.6f)).y, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.04f)).x, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.05f)).y), "3 Wheeler #2") && !(vehicle != null))
+            if (GUI.Button(new Rect(ScreenHelper.NormalViewPos(new Vector2(0.55f, 0.6f)).x, ScreenHelper.NormalViewPos(new Vector2(0.55f, 0.6f)).y, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.04f)).x, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.05f)).y), "3 Wheeler #2") && vehicle == null)
             {
                 vehicleIndex = 9;
             }
 
-            if (GUI.Button(new Rect(ScreenHelper.NormalViewPos(new Vector2(0.55f, 0.7f)).x, ScreenHelper.NormalViewPos(new Vector2(0.55f, 0.7f)).y, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.04f)).x, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.05f)).y), "Dragster") && !(vehicle != null))
+            if (GUI.Button(new Rect(ScreenHelper.NormalViewPos(new Vector2(0.55f, 0.7f)).x, ScreenHelper.NormalViewPos(new Vector2(0.55f, 0.7f)).y, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.04f)).x, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.05f)).y), "Dragster") && vehicle == null)
             {
                 vehicleIndex = 10;
             }
 
-            if (GUI.Button(new Rect(ScreenHelper.NormalViewPos(new Vector2(0.55f, 0.8f)).x, ScreenHelper.NormalViewPos(new Vector2(0.55f, 0.8f)).y, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.04f)).x, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.05f)).y), "Tank") && !(vehicle != null))
+            if (GUI.Button(new Rect(ScreenHelper.NormalViewPos(new Vector2(0.55f, 0.8f)).x, ScreenHelper.NormalViewPos(new Vector2(0.55f, 0.8f)).y, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.04f)).x, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.05f)).y), "Tank") && vehicle == null)
             {
                 vehicleIndex = 11;
             }
 
-            if (GUI.Button(new Rect(ScreenHelper.NormalViewPos(new Vector2(0.75f, 0.3f)).x, ScreenHelper.NormalViewPos(new Vector2(0.75f, 0.3f)).y, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.04f)).x, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.05f)).y), "Double Bus") && !(vehicle != null))
+            if (GUI.Button(new Rect(ScreenHelper.NormalViewPos(new Vector2(0.75f, 0.3f)).x, ScreenHelper.NormalViewPos(new Vector2(0.75f, 0.3f)).y, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.04f)).x, ScreenHelper.NormalViewPos(new Vector2(0.1f, 0.05f)).y), "Double Bus") && vehicle == null)
             {
                 vehicleIndex = 12;
             }
 
             if (GUI.Button(new Rect(ScreenHelper.NormalViewPos(new Vector2(0.02f, 0.5f)).x, ScreenHelper.NormalViewPos(new Vector2(0.02f, 0.5f)).y, ScreenHelper.NormalViewPos(new Vector2(0.15f, 0.04f)).x, ScreenHelper.NormalViewPos(new Vector2(0.15f, 0.05f)).y), !automaticShift ? "Auto Shift : Off" : "Auto Shift : On"))
             {
-                ControlScript controlScript = this;
-                bool newAutoShift;
-                if (automaticShift)
-                {
-                    newAutoShift = false;
-                }
-                else
-                {
-                    newAutoShift = true;
-                }
-
-                controlScript.automaticShift = newAutoShift;
+                automaticShift = !automaticShift;
             }
 
             if (GUI.Button(new Rect(ScreenHelper.NormalViewPos(new Vector2(0.02f, 0.6f)).x, ScreenHelper.NormalViewPos(new Vector2(0.02f, 0.6f)).y, ScreenHelper.NormalViewPos(new Vector2(0.15f, 0.04f)).x, ScreenHelper.NormalViewPos(new Vector2(0.15f, 0.05f)).y), "Boost Type: " + boostType.ToString()))
@@ -356,25 +345,15 @@ public class ControlScript : MonoBehaviour
 
             if (GUI.Button(new Rect(ScreenHelper.NormalViewPos(new Vector2(0.02f, 0.8f)).x, ScreenHelper.NormalViewPos(new Vector2(0.02f, 0.8f)).y, ScreenHelper.NormalViewPos(new Vector2(0.15f, 0.04f)).x, ScreenHelper.NormalViewPos(new Vector2(0.15f, 0.05f)).y), !metricUnits ? "Units: Imperial" : "Units: Metric"))
             {
-                bool newMetricUnits;
-                if (metricUnits)
-                {
-                    newMetricUnits = false;
-                }
-                else
-                {
-                    newMetricUnits = true;
-                }
-
-                metricUnits = newMetricUnits;
+                metricUnits = !metricUnits;
             }
 
-            if (!RuntimeServices.EqualityOperator(vehicleIndex, (object)(-1)))
+            if (!RuntimeServices.EqualityOperator(vehicleIndex, -1))
             {
                 vehicle = vehicles[RuntimeServices.UnboxInt32(vehicleIndex)];
                 newVehicle = (GameObject)Instantiate(vehicle, spawnPointSet.position, spawnPointSet.rotation);
                 newVehicle.SetActive(true);
-                newVehicleScript = (VehicleParent)newVehicle.GetComponent(typeof(VehicleParent));
+                newVehicleScript = newVehicle.GetComponent<VehicleParent>();
                 newVehicleScript.autoShift = automaticShift;
                 newVehicleScript.boostType = boostType;
                 if (setBoostPower)

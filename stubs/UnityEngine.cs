@@ -107,8 +107,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
 
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
-
         internal virtual Component CopyTo(GameObject owner)
         {
             Component copy = (Component)MemberwiseClone();
