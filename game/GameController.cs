@@ -20,12 +20,12 @@ public class GameController : MonoBehaviour {
 	private Transform player;
 	
 
-	private Transform[] tempInstances = new Transform[3];
+	private Transform[] enemyInstances = new Transform[3];
 
-	private int tempRand;
-	private Transform temptrack;
-	private Transform tempstart;
-	private Transform tempmap;
+	private int trackIndex;
+	private Transform currentTrack;
+	private Transform currentStart;
+	private Transform currentMap;
 
 	public Text posText;
 	public float totalDistance;
@@ -76,19 +76,19 @@ public class GameController : MonoBehaviour {
 
 
 
-		tempRand = Random.Range(0, 9);
-		temptrack = track.GetChild (tempRand);
-		temptrack.gameObject.SetActive (true);
+		trackIndex = Random.Range(0, 9);
+		currentTrack = track.GetChild (trackIndex);
+		currentTrack.gameObject.SetActive (true);
 
-		tempstart = startPos.GetChild (tempRand);
-		Transform startplayer1 = tempstart.GetChild (0);
-		Transform startplayer2 = tempstart.GetChild (1);
-		Transform startplayer3 = tempstart.GetChild (2);
-		playerPosition.position = tempstart.GetChild (3).position;
-		playerPosition.rotation = tempstart.GetChild (3).rotation;
+		currentStart = startPos.GetChild (trackIndex);
+		Transform startplayer1 = currentStart.GetChild (0);
+		Transform startplayer2 = currentStart.GetChild (1);
+		Transform startplayer3 = currentStart.GetChild (2);
+		playerPosition.position = currentStart.GetChild (3).position;
+		playerPosition.rotation = currentStart.GetChild (3).rotation;
 
-		tempmap = map.GetChild (tempRand);
-		tempmap.gameObject.SetActive (true);
+		currentMap = map.GetChild (trackIndex);
+		currentMap.gameObject.SetActive (true);
 
 
 		for (int r = 0; r < 10; r++) {
@@ -97,7 +97,7 @@ public class GameController : MonoBehaviour {
 			int rand = 0;
 
 			while (run) {
-				rand = Random.Range (0, temptrack.childCount - 1);
+				rand = Random.Range (0, currentTrack.childCount - 1);
 				if (randomlist.Contains (rand)) {
 					continue;
 				} else {
@@ -108,7 +108,7 @@ public class GameController : MonoBehaviour {
 			}
 
 
-			perkPos.GetChild (r).position = new Vector3 (temptrack.GetChild (rand).position.x, perkPos.GetChild (r).position.y, temptrack.GetChild (rand).position.z);
+			perkPos.GetChild (r).position = new Vector3 (currentTrack.GetChild (rand).position.x, perkPos.GetChild (r).position.y, currentTrack.GetChild (rand).position.z);
 		}
 		perkPos.GetComponent<WPSetting> ().enabled = true;
 
@@ -118,31 +118,31 @@ public class GameController : MonoBehaviour {
 
 
 		if (PlayerPrefs.GetString ("RaceType") == "rival") {
-			tempInstances [0] = (Transform)Object.Instantiate (enemyVehical [Random.Range (0, 2)], startplayer3.position, startplayer3.rotation);
-			tempInstances [0].gameObject.SetActive (true);
+			enemyInstances [0] = (Transform)Object.Instantiate (enemyVehical [Random.Range (0, 2)], startplayer3.position, startplayer3.rotation);
+			enemyInstances [0].gameObject.SetActive (true);
 			posText.text = "2/2";
 		} else {
-			tempInstances [0] = (Transform)Object.Instantiate (enemyVehical [0], startplayer1.position, startplayer1.rotation);
-			tempInstances [0].gameObject.SetActive (true);
+			enemyInstances [0] = (Transform)Object.Instantiate (enemyVehical [0], startplayer1.position, startplayer1.rotation);
+			enemyInstances [0].gameObject.SetActive (true);
 
-			tempInstances [1] = (Transform)Object.Instantiate (enemyVehical [1], startplayer2.position, startplayer2.rotation);
-			tempInstances [1].gameObject.SetActive (true);
+			enemyInstances [1] = (Transform)Object.Instantiate (enemyVehical [1], startplayer2.position, startplayer2.rotation);
+			enemyInstances [1].gameObject.SetActive (true);
 
-			tempInstances [2] = (Transform)Object.Instantiate (enemyVehical [2], startplayer3.position, startplayer3.rotation);
-			tempInstances [2].gameObject.SetActive (true);
+			enemyInstances [2] = (Transform)Object.Instantiate (enemyVehical [2], startplayer3.position, startplayer3.rotation);
+			enemyInstances [2].gameObject.SetActive (true);
 		}
 
-		StartCoroutine (raceFont ());
+		StartCoroutine (raceCountdown ());
 		StartCoroutine (StartRace ());
 
 
-		for (int i = 0; i < temptrack.childCount; i++) {
+		for (int i = 0; i < currentTrack.childCount; i++) {
 			
 
-			if (i == temptrack.childCount-1) {
-				totalDistance += Vector3.Distance (temptrack.GetChild(i).position, temptrack.GetChild(0).position);
+			if (i == currentTrack.childCount-1) {
+				totalDistance += Vector3.Distance (currentTrack.GetChild(i).position, currentTrack.GetChild(0).position);
 			} else {
-				totalDistance += Vector3.Distance (temptrack.GetChild(i).position, temptrack.GetChild(i+1).position);
+				totalDistance += Vector3.Distance (currentTrack.GetChild(i).position, currentTrack.GetChild(i+1).position);
 			}
 
 
@@ -174,7 +174,7 @@ public class GameController : MonoBehaviour {
 			}
 
 			
-			StartCoroutine (w88());
+			StartCoroutine (waitGameOverRival());
 		} else {
 
 			gameOver.GetChild(1).GetComponent<Text>().text = pos[0];
@@ -218,14 +218,14 @@ public class GameController : MonoBehaviour {
 			}
 					
 
-			StartCoroutine(w8());
+			StartCoroutine(waitGameOverAnime());
 		}
 		gameOver.GetChild(14).GetChild(0).GetComponent<Text>().text = "$" + PlayerPrefs.GetInt("gameEarning");
 		PlayerPrefs.SetInt("TotalEarning",PlayerPrefs.GetInt("TotalEarning") + PlayerPrefs.GetInt("gameEarning"));
 	}
 
 
-	IEnumerator w88 () {
+	IEnumerator waitGameOverRival () {
 		yield return new WaitForSeconds (4);
 		player.gameObject.SetActive (false);
 		StartCoroutine (gameOverRival ());
@@ -260,7 +260,7 @@ public class GameController : MonoBehaviour {
 
 
 
-	IEnumerator w8 () {
+	IEnumerator waitGameOverAnime () {
 		yield return new WaitForSeconds (4);
 		player.gameObject.SetActive (false);
 		StartCoroutine (gameOverAnime ());
@@ -291,7 +291,7 @@ public class GameController : MonoBehaviour {
 
 
 
-	IEnumerator raceFont () {
+	IEnumerator raceCountdown () {
 		int i;
 
 		for (i = 3; i >= 0; i--) {
@@ -313,31 +313,31 @@ public class GameController : MonoBehaviour {
 
 
 		if (PlayerPrefs.GetString ("RaceType") == "rival") {
-			tempInstances [0].GetChild(0).GetComponent<Waypoints> ().target = temptrack;
-			tempInstances[0].GetChild(0).GetComponent<Waypoints>().speed = Random.Range(55,70);
-			tempInstances [0].GetChild(0).GetComponent<Waypoints>().enabled = true;
-			tempInstances [0].GetChild(0).GetComponent<Rigidbody>().isKinematic = false;
-			tempInstances [0].GetChild (0).transform.name = "Rival";
+			enemyInstances [0].GetChild(0).GetComponent<Waypoints> ().target = currentTrack;
+			enemyInstances[0].GetChild(0).GetComponent<Waypoints>().speed = Random.Range(55,70);
+			enemyInstances [0].GetChild(0).GetComponent<Waypoints>().enabled = true;
+			enemyInstances [0].GetChild(0).GetComponent<Rigidbody>().isKinematic = false;
+			enemyInstances [0].GetChild (0).transform.name = "Rival";
 
 		} else {
-			tempInstances [0].GetChild(0).GetComponent<Waypoints> ().target = temptrack;
-			tempInstances [0].GetChild(0).GetComponent<Waypoints>().enabled = true;
-			tempInstances [0].GetChild(0).GetComponent<Rigidbody>().isKinematic = false;
-			tempInstances [0].GetChild (0).transform.name = "Ricky";
+			enemyInstances [0].GetChild(0).GetComponent<Waypoints> ().target = currentTrack;
+			enemyInstances [0].GetChild(0).GetComponent<Waypoints>().enabled = true;
+			enemyInstances [0].GetChild(0).GetComponent<Rigidbody>().isKinematic = false;
+			enemyInstances [0].GetChild (0).transform.name = "Ricky";
 
-			tempInstances [1].GetChild(0).GetComponent<Waypoints> ().target = temptrack;
-			tempInstances [1].GetChild(0).GetComponent<Waypoints>().enabled = true;
-			tempInstances [1].GetChild(0).GetComponent<Rigidbody>().isKinematic = false;
-			tempInstances [1].GetChild (0).transform.name = "Mendoza";
+			enemyInstances [1].GetChild(0).GetComponent<Waypoints> ().target = currentTrack;
+			enemyInstances [1].GetChild(0).GetComponent<Waypoints>().enabled = true;
+			enemyInstances [1].GetChild(0).GetComponent<Rigidbody>().isKinematic = false;
+			enemyInstances [1].GetChild (0).transform.name = "Mendoza";
 
-			tempInstances [2].GetChild(0).GetComponent<Waypoints> ().target = temptrack;
-			tempInstances [2].GetChild(0).GetComponent<Waypoints>().enabled = true;
-			tempInstances [2].GetChild(0).GetComponent<Rigidbody>().isKinematic = false;
-			tempInstances [2].GetChild (0).transform.name = "Luther";
+			enemyInstances [2].GetChild(0).GetComponent<Waypoints> ().target = currentTrack;
+			enemyInstances [2].GetChild(0).GetComponent<Waypoints>().enabled = true;
+			enemyInstances [2].GetChild(0).GetComponent<Rigidbody>().isKinematic = false;
+			enemyInstances [2].GetChild (0).transform.name = "Luther";
 		}
 
 		player = GameObject.FindGameObjectWithTag ("Player").transform;
-		player.GetComponent<Waypoints>().target = temptrack;
+		player.GetComponent<Waypoints>().target = currentTrack;
 		player.GetComponent<Waypoints>().enabled = true;
 		player.GetComponent<Rigidbody>().isKinematic = false;
 
@@ -392,7 +392,7 @@ public class GameController : MonoBehaviour {
 
 
 
-			position.Add (tempInstances [0].GetChild (0));
+			position.Add (enemyInstances [0].GetChild (0));
 			position.Add (player);
 
 			if (position [0].GetComponent<Waypoints> ().distanceTravelCar () < position [1].GetComponent<Waypoints> ().distanceTravelCar ()) {
@@ -411,9 +411,9 @@ public class GameController : MonoBehaviour {
 			}
 		} else {
 
-			position.Add (tempInstances [0].GetChild (0));
-			position.Add (tempInstances [1].GetChild (0));
-			position.Add (tempInstances [2].GetChild (0));
+			position.Add (enemyInstances [0].GetChild (0));
+			position.Add (enemyInstances [1].GetChild (0));
+			position.Add (enemyInstances [2].GetChild (0));
 			position.Add (player);
 
 			position = bubblesort (position);
@@ -459,7 +459,7 @@ public class GameController : MonoBehaviour {
 
 
 
-			position.Add (tempInstances [0].GetChild (0));
+			position.Add (enemyInstances [0].GetChild (0));
 			position.Add (player);
 
 			if (position [0].GetComponent<Waypoints> ().distanceTravelCar () < position [1].GetComponent<Waypoints> ().distanceTravelCar ()) {
@@ -478,9 +478,9 @@ public class GameController : MonoBehaviour {
 			}
 		} else {
 
-			position.Add (tempInstances [0].GetChild (0));
-			position.Add (tempInstances [1].GetChild (0));
-			position.Add (tempInstances [2].GetChild (0));
+			position.Add (enemyInstances [0].GetChild (0));
+			position.Add (enemyInstances [1].GetChild (0));
+			position.Add (enemyInstances [2].GetChild (0));
 			position.Add (player);
 
 			position = chkLap (position);
