@@ -47,7 +47,7 @@ public class VehicleSelection : MonoBehaviour {
 	RaycastHit hit2;
 	Ray myRay2;
 	
-	bool s_T_cBool =true;
+	bool captureOff =true;
 
 	
 	public Transform[] price;
@@ -90,7 +90,7 @@ public class VehicleSelection : MonoBehaviour {
 		if(Input.GetKey(KeyCode.Escape))
 		{
 			loading.gameObject.SetActive(true);
-			StartCoroutine(laodlevel1());
+			StartCoroutine(loadMain());
 		}
 		if(PlayerPrefs.GetInt("check")==0)
 		{
@@ -110,7 +110,7 @@ public class VehicleSelection : MonoBehaviour {
 		{
 			if(Input.GetMouseButtonDown(0))
 			{
-				hit2Functions(hit2);
+				dialogButtonFunctions(hit2);
 			}
 		}
 		
@@ -282,14 +282,14 @@ public class VehicleSelection : MonoBehaviour {
 				loading.SetActive(true);
 				PlayerPrefs.SetInt("Vehicle",selectedVehicle);
 				
-				Color32 c = (Color32) carmaterial[selectedVehicle].GetColor("_Color");
+				Color32 c = carmaterial[selectedVehicle].GetColor("_Color");
 				if(c == Color.red)PlayerPrefs.SetInt("selectedColor",0);
 				else if(c == Color.grey)PlayerPrefs.SetInt("selectedColor",1);
 				else if(c == Color.blue)PlayerPrefs.SetInt("selectedColor",2);
 				else if(c == Color.green)PlayerPrefs.SetInt("selectedColor",3);
 				else if(c == Color.yellow)PlayerPrefs.SetInt("selectedColor",4);
 				
-				Color32 d = (Color32) wheelmaterial.GetColor("_Color");
+				Color32 d = wheelmaterial.GetColor("_Color");
 				if(d == Color.red)PlayerPrefs.SetInt("selectedDisk",0);
 				else if(d == Color.grey)PlayerPrefs.SetInt("selectedDisk",1);
 				else if(d == Color.blue)PlayerPrefs.SetInt("selectedDisk",2);
@@ -299,33 +299,33 @@ public class VehicleSelection : MonoBehaviour {
 				List[selectedVehicle].SetActive(true);
 				
 				globalcontrol.GetComponent<ControlScript>().vehicles[selectedVehicle] =  List[selectedVehicle];
-				StartCoroutine("pause123");
+				StartCoroutine("loadLevelSelection");
 			}
 		}
 	}
 	
-	IEnumerator pause123()
+	IEnumerator loadLevelSelection()
 	{
 		yield return new WaitForSeconds(2);
 		Application.LoadLevel("LevelSelection");
-		StopCoroutine("pause123");
+		StopCoroutine("loadLevelSelection");
 	}
 	
 	void buttonFunctions(RaycastHit mhit)
 	{	
 		if(mhit.collider.gameObject == switchtocapture.gameObject)
 		{
-			if(s_T_cBool == true)
+			if(captureOff == true)
 			{
 				switchtocapture.GetChild(0).gameObject.SetActive(false);
 				switchtocapture.GetChild(1).gameObject.SetActive(true);
-				s_T_cBool = false;
+				captureOff = false;
 			}
 			else
 			{
 				switchtocapture.GetChild(0).gameObject.SetActive(true);
 				switchtocapture.GetChild(1).gameObject.SetActive(false);
-				s_T_cBool = true;
+				captureOff = true;
 			}
 		}
 		if(mhit.collider.gameObject == selectButton.gameObject)
@@ -777,7 +777,7 @@ public class VehicleSelection : MonoBehaviour {
 		if(mhit.collider.name == "BACK-01")
 		{
 			loading.gameObject.SetActive(true);
-			StartCoroutine(laodlevel1());
+			StartCoroutine(loadMain());
 		}
 		if(mhit.collider.name == "capture")
 		{
@@ -801,7 +801,7 @@ public class VehicleSelection : MonoBehaviour {
 		}
 	}
 	
-	void hit2Functions(RaycastHit mhit)
+	void dialogButtonFunctions(RaycastHit mhit)
 	{
 		//cash
 		if(mhit.collider.gameObject == cashDialogButton.gameObject)
@@ -826,7 +826,7 @@ public class VehicleSelection : MonoBehaviour {
 		
 	}
 	
-	IEnumerator laodlevel1()					
+	IEnumerator loadMain()					
 	{
 		yield return new WaitForSeconds(2);
 		Application.LoadLevel("Main");
