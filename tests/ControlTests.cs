@@ -15,7 +15,7 @@ public class ControlTests : Session
     }
 
     [Fact]
-    public void C1_TheSavedVehicleSpawnsWithCameraAndHud()
+    public void TheSavedVehicleSpawnsWithCameraAndHud()
     {
         PlayerPrefs.SetInt("Vehicle", 4);
         Run("race normal", "wait 0.04");
@@ -38,7 +38,7 @@ public class ControlTests : Session
     }
 
     [Fact]
-    public void C2_TheMenuTogglesShiftBoostQualityAndUnits()
+    public void TheMenuTogglesShiftBoostQualityAndUnits()
     {
         Spawner();
         Run("gui Auto Shift : On", "gui Boost Type: 0", "gui Quality: High", "gui Units: Imperial");
@@ -69,14 +69,14 @@ public class ControlTests : Session
     }
 
     [Fact]
-    public void C3_TheTimeScaleSliderSetsTimeScaleAndFixedStep()
+    public void TheTimeScaleSliderSetsTimeScaleAndFixedStep()
     {
         Assert.Contains("slider 0.5", Run("race normal", "slide 0.5"));
         Assert.Equal((0.5f, 0.005f), (Time.timeScale, Time.fixedDeltaTime));
     }
 
     [Fact]
-    public void C4_RestartReloadsTheLevel()
+    public void RestartReloadsTheLevel()
     {
         Run("race normal", "slide 0.5", "wait 1");
         Assert.Equal("level Race\n", Run("key Restart").Split("gui")[0]);
@@ -85,7 +85,7 @@ public class ControlTests : Session
     }
 
     [Fact]
-    public void C5_AFallenVehicleIsPutBackAtTheSpawnPoint()
+    public void AFallenVehicleIsPutBackAtTheSpawnPoint()
     {
         Run("race normal", "wait 0.04");
         Player.transform.position = new Vector3(5f, -301f, 5f);
@@ -95,7 +95,7 @@ public class ControlTests : Session
     }
 
     [Fact]
-    public void C6_WithoutTheMenuTheHudComesOnWhenTheCameraHasATarget()
+    public void WithoutTheMenuTheHudComesOnWhenTheCameraHasATarget()
     {
         Run("race normal");
         Control.noMenu = true;

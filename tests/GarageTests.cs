@@ -9,7 +9,7 @@ public class GarageTests : Session
     private static bool Shown(string name) => Named(name).activeSelf;
 
     [Fact]
-    public void G1_OpeningShowsEarningsCarOneAndItsSpecs()
+    public void OpeningShowsEarningsCarOneAndItsSpecs()
     {
         PlayerPrefs.SetInt("TotalEarning", 1200);
         Run("garage", "wait 2");
@@ -24,7 +24,7 @@ public class GarageTests : Session
     }
 
     [Fact]
-    public void G2_PickingACarShowsOnlyItWithItsLockAndTurnsTheCamera()
+    public void PickingACarShowsOnlyItWithItsLockAndTurnsTheCamera()
     {
         PlayerPrefs.SetInt("TotalEarning", 8000);
         Run("garage", "wait 2", "click SelectCar2");
@@ -45,7 +45,7 @@ public class GarageTests : Session
     }
 
     [Fact]
-    public void G3_FooterTabsMarkTheirTab()
+    public void FooterTabsMarkTheirTab()
     {
         string[] tabs = { "ClickCar", "ClickDisk", "ClickColor", "ClickNeon" };
         Run("garage");
@@ -58,7 +58,7 @@ public class GarageTests : Session
     }
 
     [Fact]
-    public void G4_DisksPaintTheWheelsAndAreSaved()
+    public void DisksPaintTheWheelsAndAreSaved()
     {
         Color[] colours = { Color.red, Color.grey, Color.blue, Color.green, Color.yellow, new Color32(255, 255, 255, 1) };
         Run("garage");
@@ -71,7 +71,7 @@ public class GarageTests : Session
     }
 
     [Fact]
-    public void G5_ColoursPaintTheChosenCarAndAreSaved()
+    public void ColoursPaintTheChosenCarAndAreSaved()
     {
         Color[] colours = { Color.red, Color.grey, Color.blue, Color.green, Color.yellow, Color.black };
         PlayerPrefs.SetInt("Vehicle3", 1);
@@ -86,7 +86,7 @@ public class GarageTests : Session
     }
 
     [Fact]
-    public void G6_UpgradesOfCarsOneToFourSpendEarningsAndImproveTheCar()
+    public void UpgradesOfCarsOneToFourSpendEarningsAndImproveTheCar()
     {
         PlayerPrefs.SetInt("TotalEarning", 100000);
         PlayerPrefs.SetInt("Vehicle2", 1);
@@ -118,7 +118,7 @@ public class GarageTests : Session
     }
 
     [Fact]
-    public void G7_SelectSavesAnUnlockedCarOrOffersALockedOne()
+    public void SelectSavesAnUnlockedCarOrOffersALockedOne()
     {
         ControlScript control = host.globalcontrol.GetComponent<ControlScript>();
         control.vehicles[0] = null;
@@ -141,7 +141,7 @@ public class GarageTests : Session
     }
 
     [Fact]
-    public void G8_DialogsCloseOrUnlockTheCar()
+    public void DialogsCloseOrUnlockTheCar()
     {
         PlayerPrefs.SetInt("TotalEarning", 20000);
         Run("garage", "click SelectCar3", "click selectButton", "click unlockDialogNoButton");
@@ -155,7 +155,7 @@ public class GarageTests : Session
     }
 
     [Fact]
-    public void G9_BackOrEscapeLeavesForTheMainMenu()
+    public void BackOrEscapeLeavesForTheMainMenu()
     {
         foreach (string command in new[] { "click BACK-01", "key Escape" })
         {
@@ -167,7 +167,7 @@ public class GarageTests : Session
     }
 
     [Fact]
-    public void G10_CaptureSwitchAndSpecsButtons()
+    public void CaptureSwitchAndSpecsButtons()
     {
         Run("garage");
         Assert.Equal("sound camera\n", Run("click capture"));

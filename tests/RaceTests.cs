@@ -11,7 +11,7 @@ public class RaceTests : Session
     private static int Rivals => Engine.objects.Count(o => o.activeSelf && o.name.StartsWith("RivalCar") && o.name.EndsWith("(Clone)"));
 
     [Fact]
-    public void R1_SetUpPaintsTheCarAndPlacesTrackStartPerksRivalsAndCountdown()
+    public void SetUpPaintsTheCarAndPlacesTrackStartPerksRivalsAndCountdown()
     {
         PlayerPrefs.SetInt("Vehicle", 2);
         PlayerPrefs.SetInt("selectedColor", 3);
@@ -41,7 +41,7 @@ public class RaceTests : Session
     }
 
     [Fact]
-    public void R2_AfterFourSecondsRivalsDriveTheTrackAndTheTimerRuns()
+    public void AfterFourSecondsRivalsDriveTheTrackAndTheTimerRuns()
     {
         Run("race normal", "wait 4.1");
         Transform track = Named("Tracks").transform.GetChild(Active("Tracks"));
@@ -64,7 +64,7 @@ public class RaceTests : Session
     }
 
     [Fact]
-    public void R3_ThePlaceIsLive()
+    public void ThePlaceIsLive()
     {
         Run("race normal", "wait 5.1");
         Assert.Equal("4/4", Text("Position"));
@@ -73,7 +73,7 @@ public class RaceTests : Session
     }
 
     [Fact]
-    public void R4_FinishingThreeLapsShowsTheResultsAndPays()
+    public void FinishingThreeLapsShowsTheResultsAndPays()
     {
         PlayerPrefs.SetInt("TotalEarning", 100);
         Run("race normal", "wait 5", "drive 150 19");
