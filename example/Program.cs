@@ -1,4 +1,4 @@
-// The start: the game's scripts on the engine stand-in, driven by one typed command a line (README).
+// The example: the game's scripts on the engine stand-in, driven by one typed command a line (README).
 using System;
 
 Host host = new Host();
